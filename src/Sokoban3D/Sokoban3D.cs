@@ -2,7 +2,6 @@ using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
@@ -112,7 +111,6 @@ namespace Sokoban3D
         protected override void Initialize()
         {
             Components.Add(sceneManager);
-            Components.Add(currentScreen);
             base.Initialize();
 
         }
@@ -149,7 +147,7 @@ namespace Sokoban3D
                 sceneManager.scenesClear();
             for (int i = index; i < 5; i++)
             {
-                Scene scene = sceneManager.loadScene("Content\\Maps\\level" + (1 + i) + ".map");
+                Scene scene = sceneManager.loadScene(Path.Combine("Content", "Maps", "level" + (1 + i) + ".map"));
                 sceneManager.addScene(scene);
             }
         }
@@ -172,7 +170,7 @@ namespace Sokoban3D
                     currentScreen.visible = true;
                     for (int i = 1; i < 5; i++)
                     {
-                        Scene scene = sceneManager.loadScene("Content\\Maps\\level" + i + ".map");
+                        Scene scene = sceneManager.loadScene(Path.Combine("Content", "Maps", "level" + i + ".map"));
                         sceneManager.addScene(scene);
                     }
                     sceneManager.visible = false;
@@ -225,14 +223,14 @@ namespace Sokoban3D
 
             if (Directory.Exists("Save"))
             {
-                sceneManager.sceneLoad("Save\\" + filename);
+                sceneManager.sceneLoad(Path.Combine("Save", filename));
                 initializeScenes(i);
                 this.cScreen = Screens.Level;
             }
             else
             {
                 Directory.CreateDirectory("Save");
-                sceneManager.sceneLoad("Save\\" + filename);
+                sceneManager.sceneLoad(Path.Combine("Save", filename));
                 initializeScenes(i);
                 this.cScreen = Screens.Level;
             }

@@ -21,7 +21,7 @@ namespace Sokoban3D.Objects
 
         public void Update(GameTime gametime)
         {
-            elapsedtime -= gametime.ElapsedRealTime.Milliseconds;
+            elapsedtime -= gametime.ElapsedGameTime.Milliseconds;
             if (elapsedtime < 0)
             {
                 elapsedtime = 10;

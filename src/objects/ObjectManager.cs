@@ -151,10 +151,10 @@ namespace Sokoban3D.Objects
 
         public void drawObjects(Camera camera)
         {
-            game.GraphicsDevice.RenderState.CullMode = CullMode.CullClockwiseFace;
+            game.GraphicsDevice.RasterizerState = RasterizerState.CullClockwise;
             skyband.draw(camera);
-            game.GraphicsDevice.RenderState.CullMode = CullMode.CullCounterClockwiseFace;
-            game.GraphicsDevice.RenderState.DepthBufferEnable = true;
+            game.GraphicsDevice.RasterizerState = RasterizerState.CullCounterClockwise;
+            game.GraphicsDevice.DepthStencilState = DepthStencilState.Default;
 
             foreach (UnmovableObject go in unmovableObjects)
                 go.draw(camera);

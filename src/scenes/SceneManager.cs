@@ -128,7 +128,7 @@ namespace Sokoban3D.Scenes
                     }
                 }
 
-                String[] tmp = filename.Split( '\\' );
+                String[] tmp = filename.Split( '\\', '/' );
                 String name = tmp[tmp.Length - 1].Remove( tmp[tmp.Length - 1].Length - 4 );
 
                 return new Scene( game, board, name );
@@ -148,7 +148,7 @@ namespace Sokoban3D.Scenes
 
             try
             {
-                using( StreamWriter file = new StreamWriter( "Save\\" + filename + ".sav" ) )
+                using( StreamWriter file = new StreamWriter( Path.Combine( "Save", filename + ".sav" ) ) )
                 {
                     for( int i = 0; i < rows; i++ )
                     {
@@ -253,7 +253,7 @@ namespace Sokoban3D.Scenes
 
         public void sceneLoad( string filename )
         {
-            current = loadScene( filename );
+            current = loadScene( filename ) ?? loadScene();
             char[,] tmp = new char[current.currentBoard.GetLength( 0 ), current.currentBoard.GetLength( 1 )];
             Array.Copy( current.currentBoard, tmp, current.currentBoard.Length );
             restart = new Scene( game, tmp, current.name );

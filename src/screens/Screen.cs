@@ -40,6 +40,8 @@ namespace Sokoban3D.Screens
             this.background = background;
             bgRect = new Rectangle( ( game.Window.ClientBounds.Width - background.Width ) / 2, ( game.Window.ClientBounds.Height - background.Height ) / 2, background.Width, background.Height );
 
+            normalFont = game.gameContent.smallFont;
+            selectedFont = game.gameContent.largeFont;
             menu = new Menu( game, normalFont, selectedFont );
 
             menu.SetMenuItems( items );

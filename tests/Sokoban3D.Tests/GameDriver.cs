@@ -72,12 +72,7 @@ namespace Sokoban3D.Tests
         public void Press(params Keys[] pressed)
         {
             foreach (Keys key in pressed)
-            {
-                keys.Add(key);
-                Frames(1);
-                keys.Remove(key);
-                Frames(1);
-            }
+                Hold(key, 1);
         }
 
         public void Hold(Keys key, int frames)

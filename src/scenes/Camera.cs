@@ -54,7 +54,7 @@ namespace Sokoban3D.Scenes
 
             rotation = 0f;
 
-            aspectRatio = (float)game.Window.ClientBounds.Width / (float)game.Window.ClientBounds.Height;
+            aspectRatio = (float)game.Window.ClientBounds.Width / game.Window.ClientBounds.Height;
 
             cameraView = Matrix.CreateLookAt( cameraPosition, cameraPosition + cameraDirection, cameraUp );
             cameraProjection = Matrix.CreatePerspectiveFieldOfView( MathHelper.ToRadians(45.0f), aspectRatio, nearPlane, farPlane );

@@ -48,8 +48,6 @@ namespace Sokoban3D.Screens
 
         public void handleInput()
         {
-            KeyboardState keyboardState = Keyboard.GetState();
-
             if (this.CheckEnterA())
             {
                 if (menu.SelectedIndex == savegames.GetLength(0) - 2)

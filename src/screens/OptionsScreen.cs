@@ -20,8 +20,6 @@ namespace Sokoban3D.Screens
 
         public void handleInput()
         {
-            KeyboardState keyboardState = Keyboard.GetState();
-
             if (this.CheckEnterA())
             {
                 switch (menu.SelectedIndex)

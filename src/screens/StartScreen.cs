@@ -20,8 +20,6 @@ namespace Sokoban3D.Screens
 
         public void handleInput()
         {
-            KeyboardState state = Keyboard.GetState();
-
             if( CheckEnterA() )
             {
                 switch( menu.SelectedIndex )

@@ -12,7 +12,6 @@ namespace Sokoban3D.Screens
         Sokoban3D game;
         private SpriteBatch spriteBatch;
 
-        private Texture2D background;
         private Rectangle imageRect;
 
         private KeyboardState oldKeyboardState;
@@ -21,7 +20,6 @@ namespace Sokoban3D.Screens
             : base( game, new string[0], sceneManager, background )
         {
             this.game = game;
-            this.background = background;
             spriteBatch = (SpriteBatch)game.Services.GetService( typeof( SpriteBatch ) );
             imageRect = new Rectangle( ( game.Window.ClientBounds.Width - background.Width ) / 2, ( game.Window.ClientBounds.Height - background.Height ) / 2, background.Width, background.Height );
             oldKeyboardState = Keyboard.GetState();

@@ -48,7 +48,7 @@ namespace Sokoban3D.Screens
 
         public void handleInput()
         {
-            if (this.CheckEnterA())
+            if (this.CheckEnter())
             {
                 if (menu.SelectedIndex == savegames.GetLength(0) - 2)
                 {
@@ -77,7 +77,7 @@ namespace Sokoban3D.Screens
             }
         }
 
-        private bool CheckEnterA()
+        private bool CheckEnter()
         {
             KeyboardState newKeyboardState = Keyboard.GetState();
             bool ret = this.oldKeyboardState.IsKeyDown(Keys.Enter) &&

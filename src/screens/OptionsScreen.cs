@@ -20,7 +20,7 @@ namespace Sokoban3D.Screens
 
         public void handleInput()
         {
-            if (this.CheckEnterA())
+            if (this.CheckEnter())
             {
                 switch (menu.SelectedIndex)
                 {
@@ -47,7 +47,7 @@ namespace Sokoban3D.Screens
             }
         }
 
-        private bool CheckEnterA()
+        private bool CheckEnter()
         {
             KeyboardState newKeyboardState = Keyboard.GetState();
             bool ret = this.oldKeyboardState.IsKeyDown(Keys.Enter) &&

@@ -20,7 +20,7 @@ namespace Sokoban3D.Screens
 
         public void handleInput()
         {
-            if( CheckEnterA() )
+            if( CheckEnter() )
             {
                 switch( menu.SelectedIndex )
                 {
@@ -60,7 +60,7 @@ namespace Sokoban3D.Screens
             }
         }
 
-        private bool CheckEnterA()
+        private bool CheckEnter()
         {
             KeyboardState state = Keyboard.GetState();
             bool pres = oldKeyboardState.IsKeyDown( Keys.Enter ) && state.IsKeyUp( Keys.Enter );

@@ -83,7 +83,7 @@ namespace Sokoban3D.Scenes
             int xNN = xP;
             int yNN = yP;
             Vector3 direc = Vector3.Zero;
-            ObjectManager.Direction ball = ObjectManager.Direction.Left;
+            ObjectManager.Direction ballDirection = ObjectManager.Direction.Left;
 
             // Select direction of player travel
             switch( dir )
@@ -92,25 +92,25 @@ namespace Sokoban3D.Scenes
                     xN--;
                     xNN -= 2;
                     direc = Vector3.Left;
-                    ball = ObjectManager.Direction.Left;
+                    ballDirection = ObjectManager.Direction.Left;
                     break;
                 case Direction.Right:
                     xN++;
                     xNN += 2;
                     direc = Vector3.Right;
-                    ball = ObjectManager.Direction.Right;
+                    ballDirection = ObjectManager.Direction.Right;
                     break;
                 case Direction.Up:
                     yN++;
                     yNN += 2;
                     direc = Vector3.Up;
-                    ball = ObjectManager.Direction.Up;
+                    ballDirection = ObjectManager.Direction.Up;
                     break;
                 case Direction.Down:
                     yN--;
                     yNN -= 2;
                     direc = Vector3.Down;
-                    ball = ObjectManager.Direction.Down;
+                    ballDirection = ObjectManager.Direction.Down;
                     break;
             }
 
@@ -133,7 +133,7 @@ namespace Sokoban3D.Scenes
                     // Switch floor and player
                     board[xP, yP] = ( board[xP, yP] == 'p' ) ? 'f' : 'g';
                     // Moves ball of space away with player
-                    objectManager.moveBall( ball, xN, yN );
+                    objectManager.moveBall( ballDirection, xN, yN );
                     // Moves player
                     objectManager.getPlayer().move( direc );
                     // Record new player position

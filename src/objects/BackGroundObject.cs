@@ -16,7 +16,7 @@ namespace Sokoban3D.Objects
             this.lightingEnabled = false;
             this.directionalLight0Enabled = false;
             this.preferPerPixelLighting = false;
-            this.ambientLightColor = new Vector3(1, 1, 1);
+            this.ambientLightColor = Vector3.One;
         }
 
         public void Update(GameTime gametime)

@@ -37,7 +37,7 @@ namespace Sokoban3D.Objects
         {
             int xLength = board.GetLength(0);
             int yLength = board.GetLength(1);
-            skyband = new BackGroundObject(game.gameContent.skyband, new Vector3(0, 0, 0), Matrix.Identity);
+            skyband = new BackGroundObject(game.gameContent.skyband, Vector3.Zero, Matrix.Identity);
             this.board = new PlayerMovableObject[xLength, yLength];
             for (int i = 0; i < xLength; i++)
             {

@@ -65,7 +65,7 @@ namespace Sokoban3D.Scenes
             this.board = board;
 
             // Set camera position
-            camera = new Camera( game, new Vector3( 0, -30, 30 ), new Vector3( 0, 0, 0 ), Vector3.Up );
+            camera = new Camera( game, new Vector3( 0, -30, 30 ), Vector3.Zero, Vector3.Up );
 
             objectManager = new ObjectManager( game );
             objectManager.initializeBoard( board );
